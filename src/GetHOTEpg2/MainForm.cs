@@ -104,9 +104,9 @@ namespace GetHOTEpg2
             // Maximum is set before Value; ProgressBar throws when Value is outside the range.
             currentActionProgress.Maximum = getEPG.JobsToDo;
             currentActionProgress.Value = getEPG.JobsDone;
-            // Stopped is seen both after a normal end and after an abort, so either way the thread
-            // is replaced and the form can start again.
-            if (grabThread.ThreadState == ThreadState.Stopped) {
+            // Stopped is seen both after a normal end and after an abort (where it may come with
+            // AbortRequested), so either way the thread is replaced and the form can start again.
+            if ((grabThread.ThreadState & ThreadState.Stopped) == ThreadState.Stopped) {
                 LogManager.Instance.Log(LogLevel.OUTPUT, "Grab Ended");
                 grabThread = new Thread(new ThreadStart(getEPG.GetEPGNow));
                 grabButton.Text = "Get EPG Now!";
