@@ -347,7 +347,7 @@ namespace GetHOTEpg2
                                         string val = rm.Groups[rparam.Index].Value;
                                         // &quot; is the only entity decoded here.
                                         val = val.Replace("&quot;", "\"");
-                                        if (this.Src.RTLText)
+                                        if (dtls.RTLText)
                                         {
                                             val = this.HandleRTLText(val);
                                         }

@@ -101,5 +101,26 @@ namespace GetHOTEpg2.Tests
             Assert.Equal("מבט 24", action.Programs[0].Title.Text);
             Assert.Equal("Sport", action.Programs[0].Category[0].Text);
         }
+
+        [Fact]
+        public void ADetailPageFollowsItsOwnSourcesRTLTextNotTheListingSources()
+        {
+            Source src = ListSource(null, @"<b>(\d+)</b><i>([^<]*)</i>", "pId", "title");
+            GrabAction action = DownloadAndParse("<b>5</b><i>Film</i>", src);
+            DetailSource dtls = new DetailSource();
+            dtls.DetailReg = "<p>([^<]*)</p>";
+            dtls.RegMapping.Add(new RegParameter { Name = "desc", Index = 1 });
+            dtls.RTLText = true;
+            src.DetailSources = new List<DetailSource> { dtls };
+
+            using (PageServer details = new PageServer("<p>24 טבמ</p>"))
+            {
+                dtls.Url = details.Url;
+                action.DownloadDetails();
+            }
+
+            Assert.Equal(GrabStatus.DETAILS_DOWNLOADED, action.CurrentStatus);
+            Assert.Equal("מבט 24", action.Programs[0].Desc.Text);
+        }
     }
 }
