@@ -35,9 +35,9 @@ namespace GetHOTEpg2
             statusTimer.Start();
             grabProperties.SelectedObject = getEPG.Properties;
 
-            // The status grid binds to the same DataTable the grab thread writes to, so cell
-            // updates from that thread appear here.
-            statusGrid.SetDataBinding(getEPG.CurrentStatusData, null);
+            // The status grid binds to a copy of the DataTable the grab thread writes to, so the
+            // grid is only touched on this thread; StatusTimerTick copies it again during a grab.
+            statusGrid.SetDataBinding(getEPG.CurrentStatusData.Copy(), null);
             BindingList<ChannelProperties> channelsSource = new BindingList<ChannelProperties>(getEPG.Channels);
             channelsGrid.DataSource = channelsSource;
             channelsGrid.AllowUserToOrderColumns = true;
@@ -104,6 +104,10 @@ namespace GetHOTEpg2
             // Maximum is set before Value; ProgressBar throws when Value is outside the range.
             currentActionProgress.Maximum = getEPG.JobsToDo;
             currentActionProgress.Value = getEPG.JobsDone;
+            // Copied before the Stopped test, so the last tick of a grab shows its final cells.
+            if (grabThread.ThreadState != ThreadState.Unstarted) {
+                statusGrid.SetDataBinding(getEPG.CurrentStatusData.Copy(), null);
+            }
             // Stopped is seen both after a normal end and after an abort (where it may come with
             // AbortRequested), so either way the thread is replaced and the form can start again.
             if ((grabThread.ThreadState & ThreadState.Stopped) == ThreadState.Stopped) {

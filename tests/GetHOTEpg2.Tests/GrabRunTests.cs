@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using GetHOTEpg2;
@@ -108,8 +109,12 @@ namespace GetHOTEpg2.Tests
             using (new TempFolder())
             using (StartStandIn(p => p.Replace("<AutoRun>false", "<AutoRun>true").Replace("<AutoClose>false", "<AutoClose>true")))
             {
-                Application.Run(new MainForm());
+                MainForm form = new MainForm();
+                object shownCell = null;
+                form.FormClosed += (sender, e) => shownCell = form.Controls.OfType<DataGrid>().Single()[1, 1];
+                Application.Run(form);
 
+                Assert.Equal("OK (Stand-in POST)", shownCell);
                 Assert.Equal(10, Read("tvguide.xml").SelectNodes("/tv/programme").Count);
                 Assert.Equal("OK (Stand-in POST)", Cell(Read("getepgv2log.xml"), "Stand-in Hebrew", "Day1"));
                 XmlDocument saved = Read("properties.xml");
