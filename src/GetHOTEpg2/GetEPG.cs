@@ -143,7 +143,7 @@ namespace GetHOTEpg2
             List<GrabAction>[] grabAction = new List<GrabAction>[grabProperties.NumberOfDays];
             DateTime nowOnly = DateTime.Now;
             // Keeps only the date part so every day starts at midnight.
-            DateTime Now = new DateTime(nowOnly.Year, DateTime.Now.Month, DateTime.Now.Day);
+            DateTime Now = new DateTime(nowOnly.Year, nowOnly.Month, nowOnly.Day);
             for (int i = 0; i < grabProperties.NumberOfDays; i++) {
                 DateTime actionDay = Now.AddDays(i);
                 grabAction[i] = new List<GrabAction>();

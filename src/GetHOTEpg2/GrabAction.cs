@@ -180,7 +180,7 @@ namespace GetHOTEpg2
 									complete = rtlh || otherchar;
 								}
 								while(complete && curIndex < inLTRText.Length - 1);
-								if(curIndex < inLTRText.Length - 1) // if we didn't come to a complete stop because the end of the string is near
+								if(!complete) // the loop stopped on a Hebrew letter, which belongs to the next run
 								{
 									curIndex--; // since the last char is closing tag
 								}
@@ -428,9 +428,10 @@ namespace GetHOTEpg2
                         }
                     }
                     this.programs.Add(prog);
-                // When LastRegParam is set, the next search resumes at the end of that group. Text
-                // later in the same match can then start the next programme.
-                if (this.src.LastRegParam > 0)
+                // When LastRegParam is set and that group took part in the match, the next search
+                // resumes at the end of that group. Text later in the same match can then start
+                // the next programme. Otherwise it resumes at the end of the match.
+                if (this.src.LastRegParam > 0 && rm.Groups[this.src.LastRegParam].Success)
                 {
                     rm = rg.Match(source, rm.Groups[this.src.LastRegParam].Index + rm.Groups[this.src.LastRegParam].Length); // Finds the next match only after the programs' description 
                 }

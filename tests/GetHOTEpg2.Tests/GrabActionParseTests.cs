@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using GetHOTEpg2;
 using XmlTVLib;
 using Xunit;
@@ -42,7 +43,15 @@ namespace GetHOTEpg2.Tests
                 action.Prepare(src, 11, 7, Day, false);
                 action.DownloadData();
                 Assert.Equal(GrabStatus.DOWNLOADED, action.CurrentStatus);
-                action.Parse();
+                // On a thread, so a parse that never ends fails the test instead of hanging it.
+                Thread parse = new Thread(action.Parse);
+                parse.Start();
+                bool ended = parse.Join(5000);
+                if (!ended)
+                {
+                    parse.Abort();
+                }
+                Assert.True(ended, "Parse did not end");
                 return action;
             }
         }
@@ -76,6 +85,14 @@ namespace GetHOTEpg2.Tests
 
             GrabAction action = DownloadAndParse(skipped + "10:00 News 11:00 Film 12:00 Talk", src);
 
+            Assert.Equal(new[] { "News", "Film", "Talk" }, action.Programs.ConvertAll(p => p.Title.Text));
+
+            // Where the LastRegParam group takes no part in a match, matching resumes at its end.
+            src.ProgramListReg = @"(\d\d):(\d\d) (\w+)( Live)?";
+            src.LastRegParam = 4;
+            action = DownloadAndParse(skipped + "10:00 News 11:00 Film Live 12:00 Talk", src);
+
+            Assert.Equal(GrabStatus.PARSED, action.CurrentStatus);
             Assert.Equal(new[] { "News", "Film", "Talk" }, action.Programs.ConvertAll(p => p.Title.Text));
         }
 
