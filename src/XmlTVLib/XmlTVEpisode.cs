@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 namespace XmlTVLib
 {
     /// <summary>
-    /// The episode text is the element content, and system is written as a child element.
+    /// The episode text is the element content, and system is written as an attribute.
     /// setAttribute sets only Text.
     /// </summary>
     public class XmlTVEpisode
@@ -11,7 +11,7 @@ namespace XmlTVLib
         private string system;
         private string text;
 
-        [XmlElement("system")]
+        [XmlAttribute("system")]
         public string System
         {
             get { return this.system; }

@@ -79,6 +79,11 @@ namespace GetHOTEpg2.Tests
             prog.setAttribute("starthour", "20");
             prog.setAttribute("stophour", "21");
             prog.setAttribute("title", "Film");
+            prog.setAttribute("episode", "2.5.");
+            prog.Episode.System = "xmltv_ns";
+            prog.Rating = new XmlTVRating();
+            prog.Rating.Icon = new XmlTVIcon();
+            prog.Rating.Icon.Src = "pg.png";
             xmltv.Programs.Add(prog);
             string path = Path.GetTempFileName();
 
@@ -93,6 +98,10 @@ namespace GetHOTEpg2.Tests
             Assert.Equal("20261213210000", programme.GetAttribute("stop"));
             Assert.Equal("3", programme.GetAttribute("channel"));
             Assert.Equal("Film", programme.SelectSingleNode("title").InnerText);
+            XmlElement episode = (XmlElement)programme.SelectSingleNode("episode");
+            Assert.Equal("xmltv_ns", episode.GetAttribute("system"));
+            Assert.Equal("2.5.", episode.InnerText);
+            Assert.Equal("pg.png", ((XmlElement)programme.SelectSingleNode("rating/icon")).GetAttribute("src"));
         }
     }
 }
