@@ -52,24 +52,24 @@ namespace GetHOTEpg2
         /// Reverses the string and mirrors each bracket so pairs stay balanced. For example, "(ab)"
         /// becomes "(ba)" and not ")ba(".
         /// </summary>
-        private static string reverse(string a)
+        private static string reverse(string text)
         {
-            string b = "";
-            string c = "()[]{}<>";
-            string d = ")(][}{><";
-            for (int i = a.Length - 1; i >= 0; i--)
+            string reversed = "";
+            string brackets = "()[]{}<>";
+            string mirroredBrackets = ")(][}{><";
+            for (int i = text.Length - 1; i >= 0; i--)
             {
-                if (c.Contains(a[i].ToString()))
+                if (brackets.Contains(text[i].ToString()))
                 {
-                    b = b + d[c.IndexOf(a[i])];
+                    reversed = reversed + mirroredBrackets[brackets.IndexOf(text[i])];
                 }
                 else
                 {
-                    b = b + a[i];
+                    reversed = reversed + text[i];
                 }
             }
 
-            return b;
+            return reversed;
         }
 
         /// <summary>
