@@ -84,7 +84,7 @@ namespace GetHOTEpg2
             {
                 string outRTLText = "";
 
-                bool CopeigContent = false;
+                bool copyingContent = false;
 
                 bool hasRTLChars = false;
                 if (inLTRText.Length > 0)
@@ -113,7 +113,7 @@ namespace GetHOTEpg2
 						// empty when the reversed text begins with a Hebrew letter.
 						while (curIndex < inLTRText.Length - 1)
                         {
-							if(CopeigContent)
+							if(copyingContent)
 							{
 								//find last letter of copy
 								int startOfWordIndex = curIndex + 1; // we can't start the copy with opening tag
@@ -141,14 +141,14 @@ namespace GetHOTEpg2
 								outRTLText += inLTRText.Substring(startOfWordIndex, endOfWordIndex - startOfWordIndex + 1);
 
 								//switch states
-								CopeigContent = false;
+								copyingContent = false;
 							}
 							else
 							{
 								//find last letter of copy
 								int startOfWordIndex = curIndex + 1; // we can't start the copy with closing tag
 								bool noncontent = true;//new line data
-								bool rtlh = false;
+								bool ltrChar = false;
 								bool otherchar = false;
 								// This marks the first punctuation character in the run. The run
 								// is cut there, and curIndex backtracks so the punctuation and
@@ -162,7 +162,7 @@ namespace GetHOTEpg2
 									c = inLTRText[curIndex].ToString();
                                     otherchar = " ,.?:;'[]{}\\|/`~!@#$%^&*()-=_+*\"".Contains(c);
 
-									rtlh = !"אבגדהוזחטיכךלמםנןסעפףצץקרשת".Contains(c) & !otherchar;
+									ltrChar = !"אבגדהוזחטיכךלמםנןסעפףצץקרשת".Contains(c) & !otherchar;
 									if(otherchar)
 									{
 										if(noncontent)
@@ -172,12 +172,12 @@ namespace GetHOTEpg2
 										}
 									}
 									
-									if(rtlh && !noncontent)
+									if(ltrChar && !noncontent)
 									{
 										noncontent = true;
 									}
 
-									complete = rtlh || otherchar;
+									complete = ltrChar || otherchar;
 								}
 								while(complete && curIndex < inLTRText.Length - 1);
 								if(!complete) // the loop stopped on a Hebrew letter, which belongs to the next run
@@ -200,7 +200,7 @@ namespace GetHOTEpg2
 								outRTLText += reverse(inLTRText.Substring(startOfWordIndex, endOfWordIndex - startOfWordIndex + 1));
 
 								//switch states
-								CopeigContent = true;
+								copyingContent = true;
 							}
                         }
                     }// if text is in the right direction
@@ -211,8 +211,7 @@ namespace GetHOTEpg2
                 }
 
 
-                string txt = outRTLText;
-                return txt;
+                return outRTLText;
 
             }
             catch (System.Exception ex)
