@@ -325,14 +325,10 @@ namespace GetHOTEpg2
                         // A null page skips this source without logging "No Details".
                         if (html != null)
                         {
-                            String pattern = dtls.DetailReg;
-                            String source = html;
-
-
-                            Regex rg = new Regex(pattern);
+                            Regex rg = new Regex(dtls.DetailReg);
 
                             // Only the first match on the details page is used.
-                            Match rm = rg.Match(source);
+                            Match rm = rg.Match(html);
 
 
                             if (rm.Success)
