@@ -141,11 +141,11 @@ namespace GetHOTEpg2
             ObjectXMLSerializer<XmlTV>.Save(xmltv, grabProperties.OutputFilename);
 
             List<GrabAction>[] grabAction = new List<GrabAction>[grabProperties.NumberOfDays];
-            DateTime nowOnly = DateTime.Now;
+            DateTime now = DateTime.Now;
             // Keeps only the date part so every day starts at midnight.
-            DateTime Now = new DateTime(nowOnly.Year, nowOnly.Month, nowOnly.Day);
+            DateTime today = new DateTime(now.Year, now.Month, now.Day);
             for (int i = 0; i < grabProperties.NumberOfDays; i++) {
-                DateTime actionDay = Now.AddDays(i);
+                DateTime actionDay = today.AddDays(i);
                 grabAction[i] = new List<GrabAction>();
                 for (int j = 0; j < channels.Count; j++) {
                     GrabAction newGrabAction = new GrabAction();
@@ -161,7 +161,7 @@ namespace GetHOTEpg2
             // FINISHED or run out of sources.
             while (jobsDone < jobsToDo) {
                 for (int i = 0; i < grabProperties.NumberOfDays; i++) {
-                    DateTime actionDay = Now.AddDays(i);
+                    DateTime actionDay = today.AddDays(i);
                     for (int j = 0; j < channels.Count; j++) {
                         if (channels[j].Download) {
                             // A null cell has finished, so it is passed over for the rest of the
